@@ -1,0 +1,27 @@
+using UnityEngine;
+
+public class CameraRotationTwo : MonoBehaviour
+{   
+    private Transform cameraTransform;
+    public GameObject shotSpawn;
+    public float smooth;
+    
+    private int posSpawn;
+    public float xAndz;
+    public float y;
+    public float angle;
+    private Vector3 newLocalPosition;
+    // Start is called before the first frame update
+    void Start()
+    {
+        GameObject player = GameObject.FindWithTag("Player");
+        cameraTransform = GetComponent<Transform>();
+    }
+
+    // Update is called once per frame
+    void Update()
+    {  
+        cameraTransform.rotation = Quaternion.Euler(angle, 0, 0);
+        cameraTransform.localPosition =new Vector3(0, y, -xAndz);
+    } 
+}

@@ -1,0 +1,58 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+
+public class DontDestroy : MonoBehaviour
+{   
+    public Canvas canvas;
+    public int numberPlayer;
+    public GameObject wolf;
+    public GameObject walrus;
+    public GameObject shark;
+    public bool original;
+    public bool playerOn = true;
+    public bool moscowOpen;
+    public bool adsShow;
+
+    void Awake()
+    {
+        DontDestroyOnLoad(gameObject);
+        var findDestroy = GameObject.Find("DontDestroy");
+        var destroy = findDestroy.GetComponent<DontDestroy>();
+        
+            if (destroy.original)
+            {
+                Destroy(gameObject);
+            }
+    }
+    void Update()
+    {
+        GameObject playerBody = GameObject.FindWithTag("Player");
+
+        if (playerBody)
+        {
+            if (playerOn)
+            {   
+                original = true;
+                walrus = GameObject.Find("/Player/Shot Spawn/Walrus");
+                shark = GameObject.Find("/Player/Shot Spawn/Shark");
+                playerOn = false;
+                
+                if (numberPlayer == 2)
+                {
+                    shark.SetActive(false);
+                }
+
+                if (numberPlayer == 3)
+                {
+                    walrus.SetActive(false);
+                }
+            }
+        }
+        else
+        {
+            playerOn = true;
+        }
+ 
+    }
+}

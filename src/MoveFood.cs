@@ -1,0 +1,46 @@
+/*
+ * Launches a food piece with a random horizontal velocity and pushes it back against that velocity
+ * every frame so it slows down. After `time` seconds it replaces itself with a copy of foodPrefab
+ * at the same position, using the prefab's own rotation.
+ */
+using UnityEngine;
+
+public class MoveFood : MonoBehaviour
+{
+
+    private float speed;
+    private float speedd;
+    private Rigidbody rb;
+    public GameObject foodPrefab;
+    private Transform foodRotation;
+    private float timeDie;
+    public float randomRange = 5;
+    public float time = 0.91f;
+
+    void Start()
+    {
+        rb = GetComponent<Rigidbody>();
+        // Each horizontal component is drawn from the range -randomRange..randomRange. The
+        // vertical component is always 0.
+        speed = Random.Range(-randomRange, randomRange);
+        speedd = Random.Range(-randomRange, randomRange);
+        rb.velocity = new Vector3(speed, 0, speedd);
+        foodRotation = foodPrefab.GetComponent<Transform>();
+
+        // The absolute time at which the piece is swapped for a new food object and destroyed.
+        timeDie = Time.time + time;
+    }
+
+    void Update()
+    {
+        // The force is the opposite of the starting velocity. It is applied once per rendered
+        // frame, so the braking grows with the frame rate.
+        rb.AddForce(new Vector3(-speed, 0, -speedd));
+
+        if(Time.time > timeDie)
+        {
+            Instantiate(foodPrefab, this.transform.position, foodRotation.rotation);
+            Destroy(this.gameObject);
+        }
+    }
+}
