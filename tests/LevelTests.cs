@@ -133,7 +133,10 @@ public class LevelTests
         Assert.Equal(2, Play.Count("EnemyGhostSpawn"));
         Assert.Equal(3, Object.FindObjectsOfType<Enemy>().Length);
         Assert.True(Play.Count("EnemyShot") > 0);
-        Play.Do("wait 4.5");
+        Play.Do("wait 0.3");
+        foreach (Enemy enemy in Object.FindObjectsOfType<Enemy>())
+            Assert.True(Vector3.Dot(enemy.transform.forward, Play.Ghost.transform.position - enemy.transform.position) > 0);
+        Play.Do("wait 4.2");
         Assert.Equal(0, Play.Count("EnemyGhostSpawn"));
         Play.Do("wait 0.6");
         Assert.Equal(1, Play.Count("EnemyGhostSpawn"));

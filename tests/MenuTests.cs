@@ -79,7 +79,11 @@ public class MenuTests
     [Fact]
     public void AGoButtonLoadsTheCityWithTheGhostAndOneDontDestroyIsLeftBackInTheMenu()
     {
-        Play.City(2);
+        Play.Menu();
+        Play.Do("wait 5", "click Play", "wait 1.1", "click NextCity", "click ButtonCity2", "wait 1.1", "click ButtonGoMediumTown", "wait 1");
+        Assert.Equal("mainMenu", Engine.Scene);
+        Assert.InRange(Play.Find("FadePlane").GetComponent<Image>().color.a, 0.4f, 0.6f);
+        Play.Do("wait 1.1");
         Assert.Equal("Paris", Engine.Scene);
         Assert.Equal(2, Play.Get<DontDestroy>().numberPlayer);
         Play.Do("wait 0.1");
