@@ -190,20 +190,21 @@ public static class Scenes
         GameObject controller = Make("GameController");
         controller.AddComponent<AudioSource>();
         GameController game = controller.AddComponent<GameController>();
-        game.wavesGhost = new[] { new GameController.Wave { enemyCount = 2, timeBetweenSpawns = 1, timeWave = 6 }, new GameController.Wave { enemyCount = 1, timeBetweenSpawns = 1, timeWave = 6 } };
-        game.wavesOctopus = new[] { new GameController.WaveOctopus { enemyCount = 1, timeBetweenSpawns = 1, timeWave = 6 } };
-        game.wavesEnemy3 = new[] { new GameController.WaveEnemy3 { enemyCount = 1, timeBetweenSpawns = 1, timeWave = 6 } };
-        game.enemyGhostSpawn = Enemy("EnemyGhost", 0.16f, 0, enemyShot, deathSound, hitMeSound);
-        game.enemyOctopusSpawn = Enemy("Octopus", 0.17f, 4, enemyShot, deathSound, hitMeSound);
-        game.enemy3Spawn = Enemy("Enemy3", 0.18f, 5, enemyShot, deathSound, hitMeSound);
-        game.boss = Enemy("Boss", 0.3f, 3, enemyShot, deathSound, hitMeSound);
+        // A spawner is tagged Enemy for 4 s: they follow one another until the boss, so the city is not won between waves.
+        game.wavesGhost = new[] { new GameController.Wave { enemyCount = 3, timeBetweenSpawns = 2, timeWave = 8 }, new GameController.Wave { enemyCount = 1, timeBetweenSpawns = 1, timeWave = 8 } };
+        game.wavesOctopus = new[] { new GameController.WaveOctopus { enemyCount = 1, timeBetweenSpawns = 1, timeWave = 8 } };
+        game.wavesEnemy3 = new[] { new GameController.WaveEnemy3 { enemyCount = 1, timeBetweenSpawns = 1, timeWave = 8 } };
+        game.enemyGhostSpawn = Enemy("EnemyGhost", 0.155f, 0, 1, enemyShot, deathSound, hitMeSound);
+        game.enemyOctopusSpawn = Enemy("Octopus", 0.155f, 6, 1, enemyShot, deathSound, hitMeSound);
+        game.enemy3Spawn = Enemy("Enemy3", 0.16f, 8, 1, enemyShot, deathSound, hitMeSound);
+        game.boss = Enemy("Boss", 0.17f, 4, 1.5f, enemyShot, deathSound, hitMeSound);
         game.timeBoss = 10;
         game.posBoss = new Vector3(0, 6, 5);
         game.reduceEffect = 0.1f;
         game.gameEffectTime = 3;
         game.smooth = 1;
         game.sky = new Material();
-        game.speedFast = 5;
+        game.speedFast = 3;
         game.amountFoodMax = 10;
         game.hight = 6;
         game.timeSpawn = 1;
@@ -257,7 +258,8 @@ public static class Scenes
         startAfterAds.SetActive(false);
         game.startAfterAds = startAfterAds;
 
-        playerController.moveSpeed = 3;
+        playerController.moveSpeed = 1.5f;
+        playerController.minSpeed = 0.3f;
         playerController.shot = shot;
         playerController.shotSpawn = shotSpawn.transform;
         playerController.fireRate = 0.5f;
@@ -311,7 +313,7 @@ public static class Scenes
         g.AddComponent<Collider>();
         DamageAndAutoScaleBullet bullet = g.AddComponent<DamageAndAutoScaleBullet>();
         bullet.enemyBullet = enemyBullet;
-        bullet.enemyBulletDamage = 0.01f;
+        bullet.enemyBulletDamage = 0.005f;
         bullet.newFoodPrefab = newFood;
         bullet.lightFactor = 2;
         bullet.AudioDamageMeGameObject = hitMeSound;
@@ -323,7 +325,7 @@ public static class Scenes
     }
 
     // An enemy that chases the ghost (and shoots every timeShot seconds, when that is not 0), and its spawner.
-    static GameObject Enemy(string name, float scale, float timeShot, GameObject bullet, GameObject deathSound, GameObject hitMeSound)
+    static GameObject Enemy(string name, float scale, float timeShot, float moveSpeed, GameObject bullet, GameObject deathSound, GameObject hitMeSound)
     {
         GameObject g = Make(name, null, "Enemy");
         g.transform.localScale = new Vector3(scale, scale, scale);
@@ -334,11 +336,11 @@ public static class Scenes
         damage.audioGameObjectDestroy = deathSound;
         damage.audioGameObjectDamageMe = hitMeSound;
         Enemy enemy = g.AddComponent<Enemy>();
-        enemy.moveSpeed = 1;
+        enemy.moveSpeed = moveSpeed;
         enemy.timeShot = timeShot;
         enemy.shotAmount = 3;
         enemy.bulletEnemy = bullet;
-        enemy.randomScaleFactor = 0.05f;
+        enemy.randomScaleFactor = 0.04f;
         enemy.heightBullet = 6;
         Engine.Prefab(g);
         GameObject spawner = Make(name + "Spawn", null, "Enemy");

@@ -130,20 +130,18 @@ public class LevelTests
             Assert.DoesNotContain(buildings, b => System.Math.Abs(b.transform.position.x - p.x) < 0.01f && System.Math.Abs(b.transform.position.z - p.z) < 0.01f);
         }
         Play.Do("wait 1.1");
-        Assert.Equal(2, Play.Count("EnemyGhostSpawn"));
         Assert.Equal(3, Object.FindObjectsOfType<Enemy>().Length);
         Assert.True(Play.Count("EnemyShot") > 0);
         Play.Do("wait 0.3");
         foreach (Enemy enemy in Object.FindObjectsOfType<Enemy>())
             Assert.True(Vector3.Dot(enemy.transform.forward, Play.Ghost.transform.position - enemy.transform.position) > 0);
-        Play.Do("wait 4.2");
-        Assert.Equal(0, Play.Count("EnemyGhostSpawn"));
-        Play.Do("wait 0.6");
-        Assert.Equal(1, Play.Count("EnemyGhostSpawn"));
-        Assert.Equal(0, Play.Count("BossSpawn"));
-        Play.Do("wait 4");
+        foreach (int count in new[] { 1, 2, 2, 1, 1 })
+        {
+            Assert.Equal(count, Play.Count("EnemyGhostSpawn"));
+            Assert.Equal(0, Play.Count("BossSpawn"));
+            Play.Do("wait 2");
+        }
         Assert.Equal(1, Play.Count("BossSpawn"));
-        Play.Do("wait 1.1");
         Assert.Equal(1, Play.Count("Boss"));
     }
 
@@ -173,11 +171,11 @@ public class LevelTests
         Assert.Equal("100pw", Play.Text("MagicPrice"));
         float health = ghost.health;
         Play.Do("press n", "wait 0.1");
-        Assert.Equal(5, ghost.moveSpeed);
+        Assert.Equal(3, ghost.moveSpeed);
         Assert.Equal(health - 0.1f, ghost.health, 3);
         Assert.Equal(1, Play.Printed("sound: TurboSound"));
         Play.Do("wait 3");
-        Assert.Equal(3, ghost.moveSpeed);
+        Assert.Equal(1.5f, ghost.moveSpeed);
     }
 
     [Fact]
@@ -200,7 +198,7 @@ public class LevelTests
         PlayerController ghost = Play.Ghost;
         ghost.health = 0.09f;
         Play.Do("press n", "wait 0.1");
-        Assert.Equal(3, ghost.moveSpeed);
+        Assert.Equal(1.5f, ghost.moveSpeed);
         Assert.Equal(0, Play.Printed("sound: TurboSound"));
     }
 

@@ -7,11 +7,11 @@ public class RuleTests
 {
     // Each size band of the ghost has its own shot cost and speed divisor; speed never falls below minSpeed.
     [Theory]
-    [InlineData(0.5f, 0.8f, 1.4019f)]
-    [InlineData(1.2f, 2.1f, 0.6977f)]
-    [InlineData(2.0f, 3.4f, 0.6f)]
-    [InlineData(2.7f, 4.7f, 0.6f)]
-    [InlineData(4.0f, 6.0f, 0.6f)]
+    [InlineData(0.5f, 0.8f, 0.7009f)]
+    [InlineData(1.2f, 2.1f, 0.3488f)]
+    [InlineData(2.0f, 3.4f, 0.3f)]
+    [InlineData(2.7f, 4.7f, 0.3f)]
+    [InlineData(4.0f, 6.0f, 0.3f)]
     public void ShotCostAndSpeedFollowTheSizeBand(float health, float costFactor, float speed)
     {
         Play.FastGame();
@@ -99,7 +99,7 @@ public class RuleTests
         Play.Do("wait 0.04");
         Assert.False(shots[0]);
         Assert.False(shots[1]);
-        Assert.Equal(health - 0.01f, ghost.health, 4);
+        Assert.Equal(health - 0.005f, ghost.health, 4);
     }
 
     [Fact]

@@ -185,12 +185,13 @@ namespace UnityEngine
 
         static void Kill(GameObject target)
         {
+            if (target.destroyed) return;
+            if (target.transform.parent) target.transform.parent.children.Remove(target.transform);
             foreach (GameObject g in Tree(target))
             {
                 g.destroyed = true;
                 objects.Remove(g);
             }
-            if (target.transform.parent) target.transform.parent.children.Remove(target.transform);
         }
 
         static void Load(string scene)
@@ -261,7 +262,9 @@ namespace UnityEngine
                 NavMeshAgent agent = g.GetComponent<NavMeshAgent>();
                 if (agent) agent.Move(Time.deltaTime);
             }
-            List<Collider> colliders = live.Select(g => g.GetComponent<Collider>()).Where(c => c != null).ToList();
+            // An object joins the triggers once its scripts have started.
+            List<Collider> colliders = live.Where(g => g.components.OfType<MonoBehaviour>().All(b => b.started))
+                .Select(g => g.GetComponent<Collider>()).Where(c => c != null).ToList();
             List<Vector3> centres = colliders.Select(c => c.transform.position).ToList();
             List<Vector3> sizes = colliders.Select(c => c.transform.lossyScale).ToList();
             HashSet<(Collider, Collider)> now = new HashSet<(Collider, Collider)>();

@@ -39,13 +39,23 @@ namespace UnityEngine
         internal bool active = true, inScene = true, dontDestroy;
         internal readonly List<Component> components = new List<Component>();
 
-        public Transform transform { get; private set; }
+        readonly Transform ownTransform;
 
         public GameObject(string name)
         {
             this.name = name;
-            transform = AddComponent<Transform>();
+            ownTransform = AddComponent<Transform>();
             Engine.objects.Add(this);
+        }
+
+        // As in Unity, a destroyed object's members are not to be reached.
+        public Transform transform
+        {
+            get
+            {
+                if (destroyed) throw new MissingReferenceException("The object of type 'GameObject' has been destroyed but you are still trying to access it.");
+                return ownTransform;
+            }
         }
 
         public bool activeSelf { get { return active; } }
@@ -65,7 +75,7 @@ namespace UnityEngine
             return component;
         }
 
-        public T GetComponent<T>() where T : Component { return components.OfType<T>().FirstOrDefault(); }
+        public T GetComponent<T>() where T : Component { return transform ? components.OfType<T>().FirstOrDefault() : null; }
 
         public static GameObject Find(string name)
         {
@@ -83,6 +93,11 @@ namespace UnityEngine
         public static GameObject FindWithTag(string tag) { return FindGameObjectsWithTag(tag).FirstOrDefault(); }
         public static GameObject FindGameObjectWithTag(string tag) { return FindWithTag(tag); }
         public static GameObject[] FindGameObjectsWithTag(string tag) { return Engine.Live().Where(g => g.tag == tag).ToArray(); }
+    }
+
+    public class MissingReferenceException : System.Exception
+    {
+        public MissingReferenceException(string message) : base(message) { }
     }
 
     public class Component : Object
