@@ -32,7 +32,7 @@ public static class Program
         }
         else if (command == "click" && argument != "") Click(argument);
         else if (command == "show") Show();
-        else if (command != "") Console.WriteLine("unknown command: " + line.Trim() + " (wait S, hold K, release K, press K, click NAME, show)");
+        else if (command != "") Console.WriteLine("not understood: " + line.Trim() + " (wait S, hold K, release K, press K, click NAME, show)");
     }
 
     static void Click(string name)
