@@ -25,8 +25,7 @@ public static class Scenes
         Make("Main Camera", null, "Camera");
         Make("DontDestroy").AddComponent<DontDestroy>();
 
-        GameObject controller = Make("MainMenuGameController");
-        MainMenuGameController menu = controller.AddComponent<MainMenuGameController>();
+        MainMenuGameController menu = Make("MainMenuGameController").AddComponent<MainMenuGameController>();
         GameObject canvasObject = Make("Canvas");
         Canvas canvas = canvasObject.AddComponent<Canvas>();
         MainMenuUI ui = canvasObject.AddComponent<MainMenuUI>();
@@ -92,7 +91,6 @@ public static class Scenes
         ui.timeBlack = 1;
         ui.choiseLavel = cityPanel;
         ui.choiseGhost = ghostPanel;
-        ui.gameController = controller;
         ui.buttonLitel = cityButton[0];
         ui.buttonCity2 = cityButton[1];
         ui.buttonCity3 = cityButton[2];
@@ -124,6 +122,7 @@ public static class Scenes
 
         GameObject player = Make("Player", null, "Player");
         player.transform.position = new Vector3(0, 6, 0);
+        // With gainScaleStart (0.18) the ghost starts at 0.249, where PlayerController's first score, -1245, comes to 0.
         player.transform.localScale = new Vector3(0.069f, 0.069f, 0.069f);
         player.AddComponent<Rigidbody>();
         player.AddComponent<Collider>();
@@ -139,12 +138,10 @@ public static class Scenes
         rig.AddComponent<ForForCamera>();
         rig.AddComponent<RotationInput>();
         GameObject contact = Make("ContactZone", rig, "CloseContact");
-        contact.transform.localScale = new Vector3(1, 12, 1);
         contact.AddComponent<Collider>();
         GameObject cameraTwo = Make("ForCameraTwo", rig);
         cameraTwo.AddComponent<ForCameraTwo>().speedCameraNeo = 10;
         CameraRotationTwo cameraRotation = Make("Camera", cameraTwo, "Camera").AddComponent<CameraRotationTwo>();
-        cameraRotation.shotSpawn = shotSpawn;
         cameraRotation.angle = 30;
         cameraRotation.y = 3;
         cameraRotation.xAndz = 5;
@@ -264,7 +261,6 @@ public static class Scenes
         playerController.shotSpawn = shotSpawn.transform;
         playerController.fireRate = 0.5f;
         playerController.ContactDistance = 1;
-        playerController.cameraTwo = cameraTwo;
         playerController.canvas = canvas;
         playerController.audioGameOver = Sound("GameOverSound");
     }
