@@ -48,14 +48,12 @@ namespace UnityEngine
             Engine.objects.Add(this);
         }
 
+        public Transform transform { get { CheckAlive(); return ownTransform; } }
+
         // As in Unity, a destroyed object's members are not to be reached.
-        public Transform transform
+        void CheckAlive()
         {
-            get
-            {
-                if (destroyed) throw new MissingReferenceException("The object of type 'GameObject' has been destroyed but you are still trying to access it.");
-                return ownTransform;
-            }
+            if (destroyed) throw new MissingReferenceException("The object of type 'GameObject' has been destroyed but you are still trying to access it.");
         }
 
         public bool activeSelf { get { return active; } }
@@ -75,7 +73,11 @@ namespace UnityEngine
             return component;
         }
 
-        public T GetComponent<T>() where T : Component { return transform ? components.OfType<T>().FirstOrDefault() : null; }
+        public T GetComponent<T>() where T : Component
+        {
+            CheckAlive();
+            return components.OfType<T>().FirstOrDefault();
+        }
 
         public static GameObject Find(string name)
         {
