@@ -21,7 +21,7 @@ public class CameraRotationTwo : MonoBehaviour
     // Update is called once per frame
     void Update()
     {  
-        cameraTransform.rotation = Quaternion.Euler(angle, 0, 0);
+        cameraTransform.localRotation = Quaternion.Euler(angle, 0, 0);
         cameraTransform.localPosition =new Vector3(0, y, -xAndz);
     } 
 }

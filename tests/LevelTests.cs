@@ -288,7 +288,10 @@ public class LevelTests
         Play.FastGame();
         PlayerController ghost = Play.Ghost;
         Transform rig = Play.Find("ForForCamera").transform, two = Play.Find("/ForForCamera/ForCameraTwo").transform;
+        Transform camera = two.Find("Camera");
+        System.Func<float> cosToGhost = () => { Vector3 toGhost = ghost.transform.position - camera.position; return Vector3.Dot(camera.forward, toGhost / toGhost.magnitude); };
         Play.Do("hold o", "wait 0.5");
+        Assert.True(cosToGhost() > 0.996f);
         Assert.Equal(ghost.transform.position.x, rig.position.x, 3);
         Assert.Equal(ghost.transform.position.z, rig.position.z, 3);
         Assert.Equal(Mathf.Lerp(1, 5, ghost.transform.localScale.x), two.localScale.x, 3);
@@ -298,6 +301,7 @@ public class LevelTests
         Play.Do("release o", "press b", "wait 0.2");
         Assert.True(two.localScale.x > scale);
         Assert.True(Vector3.Dot(two.forward, ghost.transform.forward) < 0.9f);
+        Assert.True(cosToGhost() > 0.996f);
         Play.Do("wait 0.6");
         Assert.True(Vector3.Dot(two.forward, ghost.transform.forward) > 0.999f);
     }
