@@ -235,9 +235,7 @@ public static class Scenes
         gameOver.fadePlane = fade.AddComponent<Image>();
         gameOver.fadePlane.color = Color.clear;
         gameOver.colorTo = Color.black;
-        // Not 1: with steps of exactly 0.02 s the fade would come within Color.=='s tolerance just under 1, and
-        // GameOverUI.Fade would add timeScore twice, showing the score only after as long again as the game ran.
-        gameOver.timeBlack = 0.99f;
+        gameOver.timeBlack = 1;
         gameOver.timeScore = 1;
         gameOver.gameOverUI = Label("GameOver", canvasObject, "Game over", false).gameObject;
         Text yourScore = Label("YourScore", canvasObject, "", false);

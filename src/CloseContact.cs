@@ -121,11 +121,14 @@ public class CloseContact : MonoBehaviour
     }
     void OnTriggerExit(Collider other)
     {
-        onOff = false;
+        if (other.tag == "CloseContact")
+        {
+            onOff = false;
 
-        lightG1.SetActive(false);
-        lightG2.SetActive(false);
-        lightG3.SetActive(false);
-        lightG4.SetActive(false);
+            lightG1.SetActive(false);
+            lightG2.SetActive(false);
+            lightG3.SetActive(false);
+            lightG4.SetActive(false);
+        }
     }
 }

@@ -17,13 +17,14 @@ public class DontDestroy : MonoBehaviour
     void Awake()
     {
         DontDestroyOnLoad(gameObject);
-        var findDestroy = GameObject.Find("DontDestroy");
-        var destroy = findDestroy.GetComponent<DontDestroy>();
-        
-            if (destroy.original)
+        foreach (var destroy in FindObjectsOfType<DontDestroy>())
+        {
+            if (destroy != this && destroy.original)
             {
                 Destroy(gameObject);
             }
+        }
+        original = true;
     }
     void Update()
     {

@@ -325,9 +325,12 @@ public class GameController : MonoBehaviour
             lerfTime = lerfTime / 30;
         }
 
-        lerfTimeN = lerfTimeN + lerfTime;
+        lerfTimeN = lerfTimeN + lerfTime * 30 * Time.deltaTime;
         sky.SetColor("_SkyTint", Color.Lerp(colorSkyOld, colorSky, lerfTimeN));
-        RenderSettings.fogColor = Color.Lerp(colorFogOld, colorFog, lerfTimeN);
+        if (onSoundWin)
+        {
+            RenderSettings.fogColor = Color.Lerp(colorFogOld, colorFog, lerfTimeN);
+        }
  
 
         if (timeNewFood <= Time.time && onSpawnFood)

@@ -41,7 +41,7 @@ public class GameOverUI : MonoBehaviour
         {
             percent += Time.deltaTime * speed;
             fadePlane.color = Color.Lerp(from, to, percent);
-            if (fadePlane.color == to)
+            if (fadePlane.color == to && !scoreAndButton)
             {
                 gameOverUI.SetActive(true);
                 timeScore = timeScore + Time.time;

@@ -155,7 +155,7 @@ public class MainMenuGameController : MonoBehaviour {
             lerfTime = lerfTime / 30;
         }
 
-        lerfTimeN = lerfTimeN + lerfTime;
+        lerfTimeN = lerfTimeN + lerfTime * 30 * Time.deltaTime;
         sky.SetColor("_SkyTint", Color.Lerp(colorSkyOld, colorSky, lerfTimeN));
         RenderSettings.fogColor = Color.Lerp(colorFogOld, colorFog, lerfTimeN);
     }

@@ -33,9 +33,9 @@ public class MoveFood : MonoBehaviour
 
     void Update()
     {
-        // The force is the opposite of the starting velocity. It is applied once per rendered
-        // frame, so the braking grows with the frame rate.
-        rb.AddForce(new Vector3(-speed, 0, -speedd));
+        // The force is the opposite of the starting velocity. It is scaled by the frame's share of
+        // a physics step, so the braking is the same at any frame rate.
+        rb.AddForce(new Vector3(-speed, 0, -speedd) * Time.deltaTime / Time.fixedDeltaTime);
 
         if(Time.time > timeDie)
         {

@@ -208,6 +208,12 @@ public class PlayerController : MonoBehaviour
 
             reduceShootingfactor = 6.0f;
         }
+
+        // A key released in a frame without a physics step is seen only here, so its turn stops too.
+        if (Input.GetKeyUp("r") || Input.GetKeyUp("f") || Input.GetKeyUp("v") || Input.GetKeyUp("o") || Input.GetKeyUp("k") || Input.GetKeyUp("m"))
+        {
+            buttonComandMove = "stop";
+        }
     }
 
     /// <summary>

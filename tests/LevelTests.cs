@@ -37,6 +37,15 @@ public class LevelTests
         yRotation = ghost.yRotation;
         Play.Do("click Left3", "wait 1", "click Stop", "wait 1");
         Assert.Equal(yRotation - 51 * 2f, ghost.yRotation, 2);
+
+        // A key released while the game stands still (the ad) stops the turn once it goes on.
+        Play.Menu();
+        Play.Do("wait 5", "hold r");
+        Play.ToCity(4);
+        Play.Do("release r", "wait 0.1", "click StartAfterAds");
+        yRotation = Play.Ghost.yRotation;
+        Play.Do("wait 1");
+        Assert.Equal(yRotation, Play.Ghost.yRotation);
     }
 
     [Fact]

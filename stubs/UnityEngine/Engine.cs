@@ -303,6 +303,7 @@ namespace UnityEngine
     {
         public static float time { get; internal set; }
         public static float deltaTime { get; internal set; }
+        public static float fixedDeltaTime { get { return Engine.Step; } }
         public static float timeScale { get; set; } = 1;
     }
 
