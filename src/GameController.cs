@@ -322,10 +322,9 @@ public class GameController : MonoBehaviour
             float t = UnityEngine.Random.Range(3.5f, 9f);
             timeNewSky = Time.time + t;
             lerfTime = 1 / t;
-            lerfTime = lerfTime / 30;
         }
 
-        lerfTimeN = lerfTimeN + lerfTime * 30 * Time.deltaTime;
+        lerfTimeN = lerfTimeN + lerfTime * Time.deltaTime;
         sky.SetColor("_SkyTint", Color.Lerp(colorSkyOld, colorSky, lerfTimeN));
         if (onSoundWin)
         {

@@ -152,10 +152,9 @@ public class MainMenuGameController : MonoBehaviour {
             float t = UnityEngine.Random.Range(9.5f, 12f);
             timeNewSky = Time.time + t;
             lerfTime = 1 / t;
-            lerfTime = lerfTime / 30;
         }
 
-        lerfTimeN = lerfTimeN + lerfTime * 30 * Time.deltaTime;
+        lerfTimeN = lerfTimeN + lerfTime * Time.deltaTime;
         sky.SetColor("_SkyTint", Color.Lerp(colorSkyOld, colorSky, lerfTimeN));
         RenderSettings.fogColor = Color.Lerp(colorFogOld, colorFog, lerfTimeN);
     }
