@@ -85,8 +85,8 @@ public class GameController : MonoBehaviour
     Color colorSkyOld;
     Color colorFog;
     Color colorFogOld;
-    float lerfTime;
-    float lerfTimeN;
+    float lerpRate;
+    float lerpProgress;
 
     public float speedFast = 5f;
 
@@ -315,20 +315,20 @@ public class GameController : MonoBehaviour
         }
         if (timeNewSky <= Time.time)
         {
-            lerfTimeN = 0;
+            lerpProgress = 0;
             colorSkyOld = colorSky;
             colorFogOld = colorFog;
             numberColor = (int)UnityEngine.Random.Range(0, 6.99f);
             float t = UnityEngine.Random.Range(3.5f, 9f);
             timeNewSky = Time.time + t;
-            lerfTime = 1 / t;
+            lerpRate = 1 / t;
         }
 
-        lerfTimeN = lerfTimeN + lerfTime * Time.deltaTime;
-        sky.SetColor("_SkyTint", Color.Lerp(colorSkyOld, colorSky, lerfTimeN));
+        lerpProgress = lerpProgress + lerpRate * Time.deltaTime;
+        sky.SetColor("_SkyTint", Color.Lerp(colorSkyOld, colorSky, lerpProgress));
         if (onSoundWin)
         {
-            RenderSettings.fogColor = Color.Lerp(colorFogOld, colorFog, lerfTimeN);
+            RenderSettings.fogColor = Color.Lerp(colorFogOld, colorFog, lerpProgress);
         }
  
 

@@ -39,8 +39,8 @@ public class MainMenuGameController : MonoBehaviour {
     Color colorSkyOld;
     Color colorFog;
     Color colorFogOld;
-    float lerfTime;
-    float lerfTimeN;
+    float lerpRate;
+    float lerpProgress;
 
     // Use this for initialization
     void Start () {
@@ -145,18 +145,18 @@ public class MainMenuGameController : MonoBehaviour {
         }
         if (timeNewSky <= Time.time)
         {
-            lerfTimeN = 0;
+            lerpProgress = 0;
             colorSkyOld = colorSky;
             colorFogOld = colorFog;
             numberColor = (int)UnityEngine.Random.Range(0, 4.99f);
             float t = UnityEngine.Random.Range(9.5f, 12f);
             timeNewSky = Time.time + t;
-            lerfTime = 1 / t;
+            lerpRate = 1 / t;
         }
 
-        lerfTimeN = lerfTimeN + lerfTime * Time.deltaTime;
-        sky.SetColor("_SkyTint", Color.Lerp(colorSkyOld, colorSky, lerfTimeN));
-        RenderSettings.fogColor = Color.Lerp(colorFogOld, colorFog, lerfTimeN);
+        lerpProgress = lerpProgress + lerpRate * Time.deltaTime;
+        sky.SetColor("_SkyTint", Color.Lerp(colorSkyOld, colorSky, lerpProgress));
+        RenderSettings.fogColor = Color.Lerp(colorFogOld, colorFog, lerpProgress);
     }
 
     public void ChoiceLavelCamera(string toOnBack)
