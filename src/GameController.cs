@@ -47,7 +47,7 @@ public class GameController : MonoBehaviour
 
     public int scoreNow;
     GameObject player;
-    string ef;
+    string effect;
     public Text textMagic;
     public Text textReduce;
     public float reduceEffect = 0.11f;
@@ -61,12 +61,12 @@ public class GameController : MonoBehaviour
     float timer;
     float scaleObstacle;
     GameObject[] obstacles;
-    bool OnFindOb = true;
+    bool findObstacles = true;
 
 
 
     Transform forSunTransform;
-    bool boosOn = true;
+    bool bossOn = true;
     Light lightSun;
     float intensitySun;
     public float smooth;
@@ -76,7 +76,7 @@ public class GameController : MonoBehaviour
     GameObject imageScore;
     Color oldFog;
     float oldDensityFog;
-    float t;
+    float winBlend;
 
     public Material sky;
     float timeNewSky;
@@ -131,8 +131,8 @@ public class GameController : MonoBehaviour
         sun.SetActive(false);
         lightSun.intensity = intensitySun;
         forSunTransform = forSun.GetComponent<Transform>();
-        widthMap = map.GetComponent<MapGenerator>().maps[mapElement].mapSize.x;
-        lengthMap = map.GetComponent<MapGenerator>().maps[mapElement].mapSize.y;
+        widthMap = map.maps[mapElement].mapSize.x;
+        lengthMap = map.maps[mapElement].mapSize.y;
         width = widthMap * 1.69f;
         length = lengthMap * 1.69f;
         timeNewFood = Time.time;
@@ -143,26 +143,26 @@ public class GameController : MonoBehaviour
         }
         oldSpeed = player.GetComponent<PlayerController>().moveSpeed;
         
-        GameObject dontD = GameObject.Find("DontDestroy");
-        dontD.GetComponent<DontDestroy>().playerOn = true;
+        GameObject dontDestroy = GameObject.Find("DontDestroy");
+        dontDestroy.GetComponent<DontDestroy>().playerOn = true;
 
-        if (dontD.GetComponent<DontDestroy>().numberPlayer == 2)
+        if (dontDestroy.GetComponent<DontDestroy>().numberPlayer == 2)
         {
-            ef = "constriction";
+            effect = "constriction";
             textMagic.text = "narrow";
             textReduce.text = reduceEffect*1000 + "pw";
         }
-        if (dontD.GetComponent<DontDestroy>().numberPlayer == 3)
+        if (dontDestroy.GetComponent<DontDestroy>().numberPlayer == 3)
         {
-            ef = "acceleration";
+            effect = "acceleration";
             textMagic.text = "turbo";
             textReduce.text = reduceEffect * 1000 + "pw";
         }
-        if (dontD.GetComponent<DontDestroy>().adsShow)
+        if (dontDestroy.GetComponent<DontDestroy>().adsShow)
         {
             GameObject.Find("UnityAds").GetComponent<UnityAds>().ShowAd();
             startAfterAds.SetActive(true);
-            dontD.GetComponent<DontDestroy>().adsShow = false;
+            dontDestroy.GetComponent<DontDestroy>().adsShow = false;
             Pause(true);
         }
     }
@@ -182,14 +182,14 @@ public class GameController : MonoBehaviour
     public void GameEffect()
     {
         float health = player.GetComponent<PlayerController>().health;
-        if (ef =="constriction" && 0<=health - reduceEffect)
+        if (effect =="constriction" && 0<=health - reduceEffect)
         {
             Instantiate(audioNarrow, transform.position, transform.rotation);
             player.GetComponent<PlayerController>().health = player.GetComponent<PlayerController>().health - reduceEffect;
             EffectTimeOffConstriction = Time.time + gameEffectTime;
             timer = 1;
         }
-        if (ef == "acceleration" && 0 <= health - reduceEffect)
+        if (effect == "acceleration" && 0 <= health - reduceEffect)
         {
             Instantiate(audioTurbo, transform.position, transform.rotation);
             player.GetComponent<PlayerController>().health = player.GetComponent<PlayerController>().health - reduceEffect;
@@ -200,10 +200,10 @@ public class GameController : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        if (OnFindOb)
+        if (findObstacles)
         {
             obstacles = GameObject.FindGameObjectsWithTag("Obstacle");
-            OnFindOb = false;
+            findObstacles = false;
         }
         scoreNow = player.GetComponent<PlayerController>().score;
         if (enemiesRemainingToSpawn > 0 && Time.time > nextSpawnTime)
@@ -269,11 +269,11 @@ public class GameController : MonoBehaviour
                 onSoundWin = false;
             }
             sun.SetActive(true);
-            Quaternion forSunNewPosition = Quaternion.Euler(-125, -15, 0);
-            forSunTransform.rotation = Quaternion.Slerp(forSunTransform.rotation, forSunNewPosition, Time.deltaTime * smooth);
-            t += 0.0034f;
-            RenderSettings.fogColor = Color.Lerp(oldFog, new Color(0.784f, 0.784f, 0.722f), t);
-            RenderSettings.fogDensity = Mathf.Lerp(oldDensityFog, 0.016f, t*2.2f);
+            Quaternion forSunNewRotation = Quaternion.Euler(-125, -15, 0);
+            forSunTransform.rotation = Quaternion.Slerp(forSunTransform.rotation, forSunNewRotation, Time.deltaTime * smooth);
+            winBlend += 0.0034f;
+            RenderSettings.fogColor = Color.Lerp(oldFog, new Color(0.784f, 0.784f, 0.722f), winBlend);
+            RenderSettings.fogDensity = Mathf.Lerp(oldDensityFog, 0.016f, winBlend*2.2f);
             if (intensitySun < 8.2f)
             {
                 intensitySun = intensitySun + (smooth / 20);
@@ -352,10 +352,10 @@ public class GameController : MonoBehaviour
             }
         }
 
-        if (timeBoss != 0 && timeBoss <= Time.time && boosOn)
+        if (timeBoss != 0 && timeBoss <= Time.time && bossOn)
         {
             Instantiate(boss, posBoss, Quaternion.identity);
-            boosOn = false;
+            bossOn = false;
         }
 
         if (Input.GetKeyDown("n"))
@@ -368,26 +368,26 @@ public class GameController : MonoBehaviour
     public void SpawnFood()
     {
         float x = UnityEngine.Random.Range(-width / 2, width / 2);
-        float y = UnityEngine.Random.Range(-length / 2, length / 2);
-        Instantiate(food, new Vector3(x, hight, y), Quaternion.identity);
+        float z = UnityEngine.Random.Range(-length / 2, length / 2);
+        Instantiate(food, new Vector3(x, hight, z), Quaternion.identity);
     }
 
     void SpawnEnemy(string name)
     {
         Transform randomTile = map.GetRandomOpenTile();
-        Vector3 plus = new Vector3(0, 6, 0);
+        Vector3 aboveTile = new Vector3(0, 6, 0);
 
         if (name == "ghost")
         {
-            Instantiate(enemyGhostSpawn, randomTile.position+plus, Quaternion.identity);
+            Instantiate(enemyGhostSpawn, randomTile.position+aboveTile, Quaternion.identity);
         }
         if (name == "octopus")
         {
-            Instantiate(enemyOctopusSpawn, randomTile.position + plus, Quaternion.identity);
+            Instantiate(enemyOctopusSpawn, randomTile.position + aboveTile, Quaternion.identity);
         }
         if (name == "enemy3")
         {
-            Instantiate(enemy3Spawn, randomTile.position + plus, Quaternion.identity);
+            Instantiate(enemy3Spawn, randomTile.position + aboveTile, Quaternion.identity);
         }
     }
 
