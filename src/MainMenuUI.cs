@@ -19,8 +19,8 @@ public class MainMenuUI : MonoBehaviour
     /// These flags make each timed reveal fire only once. Without them, Update would call
     /// SetActive(true) every frame and undo ChoiceLevel or ChoicePlayer hiding the same objects.
     /// </summary>
-    private bool flGOff;
-    private bool MainMOff;
+    private bool flyingGhostShown;
+    private bool mainMenuButtonShown;
 
     public float timeFlyingGhost = 3.8f;
     public float timeMainMenuButton = 4.8f;
@@ -103,16 +103,16 @@ public class MainMenuUI : MonoBehaviour
 
     void Update()
     {
-        if(Time.time >= timeFlyingGhost && !flGOff)
+        if(Time.time >= timeFlyingGhost && !flyingGhostShown)
         {
             flyingGhost.SetActive(true);
-            flGOff = true;
+            flyingGhostShown = true;
         }
 
-        if(Time.time >= timeMainMenuButton && !MainMOff)
+        if(Time.time >= timeMainMenuButton && !mainMenuButtonShown)
         {
             mainMenuButton.SetActive(true);
-            MainMOff = true;
+            mainMenuButtonShown = true;
         }
 
         // The flag is cleared straight after use, so each time it is set the map advances only one
