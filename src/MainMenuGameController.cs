@@ -29,7 +29,6 @@ public class MainMenuGameController : MonoBehaviour {
     public GameObject buttonGoMoscow;
 
     string NameLavel;
-    int namberPlayer;
     public GameObject dontDestroy;
 
     public Material sky;
@@ -230,8 +229,7 @@ public class MainMenuGameController : MonoBehaviour {
 
     public void StartNewGame(string nameCity)
     {
-        namberPlayer = canvas.GetComponent<MainMenuUI>().numberPlayer;
-        dontDestroy.GetComponent<DontDestroy>().numberPlayer = namberPlayer;
+        dontDestroy.GetComponent<DontDestroy>().numberPlayer = canvas.GetComponent<MainMenuUI>().numberPlayer;
         dontDestroy.GetComponent<DontDestroy>().playerOn = true;
 
         timeGoGame = 2f;
