@@ -97,8 +97,7 @@ public class PlayerController : MonoBehaviour
 
         change = gainScaleStart * factorViweAlter;
 
-        float F = gainScaleStart * factorSpeed;
-        changeMoveSpeed = moveSpeed - F;
+        changeMoveSpeed = moveSpeed - gainScaleStart * factorSpeed;
 
         // Health is derived from scale. Example: for a base scale of 1, the scale is 1.18 after
         // the gain, and (1.18 - 0.15) * 3 = 3.09.
@@ -141,25 +140,25 @@ public class PlayerController : MonoBehaviour
         {
             if (oldlocalScalex < transform.localScale.x)
             {
-                float xx = transform.localScale.x - oldlocalScalex;
+                float scaleChange = transform.localScale.x - oldlocalScalex;
 
-                change = xx * factorViweAlter;
+                change = scaleChange * factorViweAlter;
                 closeContactTransform.localScale = transform.localScale + new Vector3(ContactDistance, 0, ContactDistance);
 
                 // Each 0.001 of growth is worth 5 points. Example: growth of 0.02 gives 20 steps,
                 // which is 100 points. The int cast truncates, so float error can drop a step.
-                float xxx = xx / 0.001f;
+                float growthSteps = scaleChange / 0.001f;
 
-                score = score + ((int)xxx) * 5;                
+                score = score + ((int)growthSteps) * 5;                
 
                 oldlocalScalex = transform.localScale.x;
             }
             // Shrinking updates the contact zone and `change` but never lowers the score.
             if (oldlocalScalex > transform.localScale.x)
             {
-                float xx = oldlocalScalex - transform.localScale.x;
+                float scaleChange = oldlocalScalex - transform.localScale.x;
 
-                change = xx * factorViweAlter;
+                change = scaleChange * factorViweAlter;
                 closeContactTransform.localScale = transform.localScale + new Vector3(ContactDistance, 0, ContactDistance);
                 oldlocalScalex = transform.localScale.x;
             }
