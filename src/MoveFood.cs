@@ -8,8 +8,8 @@ using UnityEngine;
 public class MoveFood : MonoBehaviour
 {
 
-    private float speed;
-    private float speedd;
+    private float speedX;
+    private float speedZ;
     private Rigidbody rb;
     public GameObject foodPrefab;
     private Transform foodRotation;
@@ -22,9 +22,9 @@ public class MoveFood : MonoBehaviour
         rb = GetComponent<Rigidbody>();
         // Each horizontal component is drawn from the range -randomRange..randomRange. The
         // vertical component is always 0.
-        speed = Random.Range(-randomRange, randomRange);
-        speedd = Random.Range(-randomRange, randomRange);
-        rb.velocity = new Vector3(speed, 0, speedd);
+        speedX = Random.Range(-randomRange, randomRange);
+        speedZ = Random.Range(-randomRange, randomRange);
+        rb.velocity = new Vector3(speedX, 0, speedZ);
         foodRotation = foodPrefab.GetComponent<Transform>();
 
         // The absolute time at which the piece is swapped for a new food object and destroyed.
@@ -35,7 +35,7 @@ public class MoveFood : MonoBehaviour
     {
         // The force is the opposite of the starting velocity. It is scaled by the frame's share of
         // a physics step, so the braking is the same at any frame rate.
-        rb.AddForce(new Vector3(-speed, 0, -speedd) * Time.deltaTime / Time.fixedDeltaTime);
+        rb.AddForce(new Vector3(-speedX, 0, -speedZ) * Time.deltaTime / Time.fixedDeltaTime);
 
         if(Time.time > timeDie)
         {
