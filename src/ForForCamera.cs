@@ -3,21 +3,17 @@ using UnityEngine;
 public class ForForCamera : MonoBehaviour
 {   
     private Transform forForCameraTransform;
-    private Transform playerTransformWorld;
+    private Transform forCameraTransform;
     void Start()
     {   
-        GameObject player = GameObject.FindWithTag("ForCamera");
-        playerTransformWorld = player.GetComponent<Transform>();
+        GameObject forCamera = GameObject.FindWithTag("ForCamera");
+        forCameraTransform = forCamera.GetComponent<Transform>();
 
         forForCameraTransform = GetComponent<Transform>();
     }
 
     void Update()
     {
-        float x = playerTransformWorld.position.x;
-        float y = playerTransformWorld.position.y;
-        float z = playerTransformWorld.position.z;
-
-        forForCameraTransform.position = new Vector3(x, playerTransformWorld.position.y, z);
+        forForCameraTransform.position = forCameraTransform.position;
     }
 }
