@@ -14,7 +14,6 @@ public class CameraRotationTwo : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
-        GameObject player = GameObject.FindWithTag("Player");
         cameraTransform = GetComponent<Transform>();
     }
 
