@@ -21,12 +21,12 @@ public class ForCameraTwo : MonoBehaviour
     void Update()
     {   
         GameObject player = GameObject.FindWithTag("Player");
-        float smooth = player.GetComponent<Transform>().localScale.x;
+        float playerScale = player.GetComponent<Transform>().localScale.x;
 
-        float scaleCamera = Mathf.Lerp(minimum, maximum, smooth);
+        float scaleCamera = Mathf.Lerp(minimum, maximum, playerScale);
         transform.localScale = new Vector3(scaleCamera, scaleCamera, scaleCamera);
         
-        yRotation = GameObject.FindWithTag("Player").GetComponent<PlayerController>().yRotation;
+        yRotation = player.GetComponent<PlayerController>().yRotation;
         transform.rotation = Quaternion.Euler(0, yRotation + neoRotation, 0);
 
         if (Input.GetKeyDown("b"))
