@@ -12,8 +12,8 @@ public class RotationInput : MonoBehaviour
     void FixedUpdate()
     {
         // The player is looked up by tag on every step rather than cached.
-        GameObject FindPlayer = GameObject.FindWithTag("Player");
-        pos = FindPlayer.GetComponent<PlayerController>().pos;
+        GameObject player = GameObject.FindWithTag("Player");
+        pos = player.GetComponent<PlayerController>().pos;
 
         if (pos == 1)
         {
