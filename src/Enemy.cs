@@ -13,7 +13,7 @@ public class Enemy : MonoBehaviour
     public float dieScale = 0.15f;
     public float moveSpeed = 5f;
 
-    private float oldFactorSpeed;
+    private float oldScaleX;
     public float factorSpeed = 4f;
 
     private float originalSpeed;
@@ -73,11 +73,11 @@ public class Enemy : MonoBehaviour
             print("checkBulletScaleOK");
         }
 
-        if (transform.localScale.x != oldFactorSpeed)
+        if (transform.localScale.x != oldScaleX)
         {   
             float factorMoveSpeed = moveSpeed/(transform.localScale.x * factorSpeed + 1);
             pathfinder.speed = originalSpeed * factorMoveSpeed;
-            oldFactorSpeed = transform.localScale.x;
+            oldScaleX = transform.localScale.x;
         }
 
         if (timeShotEnemy <= Time.time)
@@ -116,9 +116,7 @@ public class Enemy : MonoBehaviour
         
         while (target != null)
         {   
-            var targetPosition = new Vector3(target.position.x, target.position.y, target.position.z);
-            
-            pathfinder.SetDestination(targetPosition);
+            pathfinder.SetDestination(target.position);
             yield return new WaitForSeconds(refreshRate);
         }
     }
