@@ -5,7 +5,7 @@ public class ChangeCity : MonoBehaviour
     private bool upMap;
     private bool downMap;
     private float timeDown;
-    private float time;
+    private float timeUp;
     public float smooth = 0.75f;
 
     public GameObject thisMap;
@@ -20,9 +20,9 @@ public class ChangeCity : MonoBehaviour
     {
         if (upMap)
         {   
-            Vector3 start = new Vector3(0f, 61.5f, 0f);
-            transform.position = Vector3.Slerp(transform.position, start, Time.deltaTime * smooth);
-            if (time <= Time.time)
+            Vector3 upPosition = new Vector3(0f, 61.5f, 0f);
+            transform.position = Vector3.Slerp(transform.position, upPosition, Time.deltaTime * smooth);
+            if (timeUp <= Time.time)
             {
                 upMap = false;
             }
@@ -30,8 +30,8 @@ public class ChangeCity : MonoBehaviour
 
         if (downMap)
         { 
-            Vector3 start = new Vector3(0f, 50f, 0f);
-            transform.position = Vector3.Slerp(transform.position, start, Time.deltaTime * smooth);
+            Vector3 downPosition = new Vector3(0f, 50f, 0f);
+            transform.position = Vector3.Slerp(transform.position, downPosition, Time.deltaTime * smooth);
             if (timeDown <= Time.time)
             {
                 downMap = false;
@@ -51,6 +51,6 @@ public class ChangeCity : MonoBehaviour
     {
         upMap = true;
         downMap = false;
-        time = Time.time + (smooth * 2.7f);
+        timeUp = Time.time + (smooth * 2.7f);
     }
 }
