@@ -17,9 +17,9 @@ public class DontDestroy : MonoBehaviour
     void Awake()
     {
         DontDestroyOnLoad(gameObject);
-        foreach (var destroy in FindObjectsOfType<DontDestroy>())
+        foreach (var other in FindObjectsOfType<DontDestroy>())
         {
-            if (destroy != this && destroy.original)
+            if (other != this && other.original)
             {
                 Destroy(gameObject);
             }
